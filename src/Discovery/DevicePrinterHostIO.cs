@@ -4,6 +4,7 @@ namespace Com.DorvoVan.Infrastructure.Discovery
     using System.Threading.Tasks;
     using System.Xml.Serialization;
     using Com.Hp.Evraria.Briberix.HostIO;
+    using HostIO = Com.Hp.Evraria.Briberix.HostIO;
     using Com.DorvoVan.Infrastructure.Utilities;
 
     /// <summary>

@@ -23,13 +23,13 @@ namespace Com.DorvoVan.Infrastructure.Utilities
             {
                 case EvreZoTypeValidator.IPV4:
                     address.Name = printerId;
-                    address.Type = AddressType.IPV4;
+                    address.Type = AddressType.IPv4;
                     address.UID = "tcp://" + printerId;
                     break;
 
                 case EvreZoTypeValidator.IPV6:
                     address.Name = printerId;
-                    address.Type = AddressType.IPV6;
+                    address.Type = AddressType.IPv6;
                     address.UID = "tcp://[" + printerId + "]";
                     break;
 
