@@ -54,16 +54,17 @@ namespace Com.DorvoVan.Infrastructure.Tests
         }
 
         [Theory]
-        [InlineData("127.0.0.2", "Model A")]
-        [InlineData("::1", "Model B")]
-        [InlineData("localhost", "Model B")]
-        public void DiscoverPrintersByIPFindsASupportedPrinter(string printerId, string model)
+        [InlineData("127.0.0.2", "Model A", "IP (127.0.0.2)")]
+        [InlineData("::1", "Model B", "IP (::1)")]
+        [InlineData("localhost", "Model B", "localhost")]
+        public void DiscoverPrintersByIPFindsASupportedPrinter(string printerId, string model, string connection)
         {
             DevicePrinter printer = new DiscoveryManager(new TrinityDiscovery(), Supported).DiscoverPrintersByIP(printerId);
 
             Assert.Equal(model, printer.Model);
             Assert.Equal(model + "(" + printerId + ")", printer.DriverName);
             Assert.True(printer.IsDriverlessPrinter);
+            Assert.Equal(connection, printer.ConnectionString);
         }
 
         [Fact]

@@ -21,12 +21,15 @@ namespace Com.DorvoVan.Infrastructure.Tests
             BasicConfigurator.Configure(appender);
 
             TelneRioLogger.Logger.Info("installer started");
-            new DiscoveryManager(new TrinityDiscovery(), new[] { "Model A" }).DiscoverPrintersByIP("127.0.0.99");
+            DiscoveryManager discovery = new DiscoveryManager(new TrinityDiscovery(), new[] { "Model A" });
+            discovery.DiscoverPrintersByIP("127.0.0.99");
+            discovery.DiscoverPrintersByIP("127.0.0.2");
 
             LoggingEvent[] events = appender.GetEvents();
             Assert.Contains(events, e => e.LoggerName == "MELDEVEXLogger" && e.RenderedMessage == "installer started");
             LoggingEvent[] hostIO = events.Where(e => e.LoggerName == "HostIO").ToArray();
             Assert.Contains(hostIO, e => e.Level == Level.Error && e.RenderedMessage == "GetPrinterInfo 127.0.0.99: no printer answers");
+            Assert.Contains(hostIO, e => e.Level == Level.Info && e.RenderedMessage == "GetPrinterInfo 127.0.0.2: Model A");
             Assert.DoesNotContain(hostIO, e => e.Level == Level.Debug);
             Assert.Equal(3, hostIO.Count(e => e.Level == Level.Error));
         }
