@@ -133,7 +133,7 @@ namespace System.Management
         /// <param name="options">How to save it.</param>
         public void Put(PutOptions options)
         {
-            if (this.className != "Win32_TCPIPPrinterPort" || options.Type != PutType.UpdateOrCreate)
+            if (this.className != "Win32_TCPIPPrinterPort")
             {
                 throw new ManagementException("Not supported: Put of " + this.className);
             }
