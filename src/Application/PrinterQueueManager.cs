@@ -94,11 +94,10 @@ namespace Com.DorvoVan.Infrastructure.Application
                 }
                 finally
                 {
-                    // Disposing here assumes both objects were created. If the LocalPrintServer
-                    // constructor throws, printQueues is still null, and this throws
-                    // NullReferenceException out of the finally block.
-                    printQueues.Dispose();
-                    lps.Dispose();
+                    // Either object is still null when the LocalPrintServer constructor or
+                    // GetPrintQueues throws.
+                    printQueues?.Dispose();
+                    lps?.Dispose();
                 }
             }
             else
@@ -177,7 +176,7 @@ namespace Com.DorvoVan.Infrastructure.Application
                     TelneRioLogger.Logger.Debug("AddTCPIPPrinter-->Running  rundll32 with : " + arguments);
                     // Process.Start does not wait for rundll32, so success is judged only by
                     // polling until the queue appears.
-                    Process.Start(new ProcessStartInfo("rundll32", arguments));
+                    Process.Start(new ProcessStartInfo("rundll32", arguments))?.Dispose();
 
                     //Now Retrying until the queue is exist until 5Mins max
                     bool result = PrinterQueueManager.ExistPrinterQueueWithRetries(queueName);
@@ -233,7 +232,7 @@ namespace Com.DorvoVan.Infrastructure.Application
                     String strDriverPath = "\"" + EscapeArgument(driverPath) + "\"";
                     String arguments = " printui.dll,PrintUIEntry /if  /b " + strQueueName + " /f " + strDriverPath + " /r " + portName + " /m " + strDriverName;
                     TelneRioLogger.Logger.Debug("AddFilePrinter-->Running  rundll32 with : " + arguments);
-                    Process.Start(new ProcessStartInfo("rundll32", arguments));
+                    Process.Start(new ProcessStartInfo("rundll32", arguments))?.Dispose();
 
                     //Now Retrying until the queue is exist until 5Mins max
                     bool result = PrinterQueueManager.ExistPrinterQueueWithRetries(queueName);
@@ -285,7 +284,7 @@ namespace Com.DorvoVan.Infrastructure.Application
                     // NOTE:  to avoid message-box pop up, add "/K" parameter to be silent
                     String arguments = " printui.dll,PrintUIEntry /q /dd  /m " + strDriverName + " /K /h " + ArchitectureOS.ArchitectureValue;
                     TelneRioLogger.Logger.Debug("DeletePrinterDriver-->Running  rundll32 with : " + arguments);
-                    Process.Start(new ProcessStartInfo("rundll32", arguments));
+                    Process.Start(new ProcessStartInfo("rundll32", arguments))?.Dispose();
 
                     //Wait to give all processes the chance to receive the signal, this is 3sg
                     Thread.Sleep(3000);
@@ -381,7 +380,7 @@ namespace Com.DorvoVan.Infrastructure.Application
                     String arguments = " printui.dll,PrintUIEntry /ia  /m " + strDriverName + " /f " + strDriverPath;
 
                     TelneRioLogger.Logger.Debug("UpdateDriver-->Running  rundll32 with : " + arguments);
-                    Process.Start(new ProcessStartInfo("rundll32", arguments));
+                    Process.Start(new ProcessStartInfo("rundll32", arguments))?.Dispose();
 
                     // True means only that rundll32 was started, not that the update finished. A
                     // missing driver returns false and nothing is run.
@@ -418,14 +417,21 @@ namespace Com.DorvoVan.Infrastructure.Application
                     String strQueueName = "\"" + EscapeArgument(queueName) + "\"";
                     String arguments = " printui.dll,PrintUIEntry /dl  /n " + strQueueName + " /q";
                     TelneRioLogger.Logger.Debug("DeleteQueuePrinter-->Running  rundll32 with : " + arguments);
-                    Process.Start(new ProcessStartInfo("rundll32", arguments));
+                    Process.Start(new ProcessStartInfo("rundll32", arguments))?.Dispose();
 
 
                     //Wait to give all processes the chance to receive the signal, this is 3sg
                     Thread.Sleep(3000);
 
-                    //Check that the queue no longer exists
-                    if (!PrinterQueueManager.ExistPrinterQueueWithRetries(queueName))
+                    //Check that the queue no longer exists, retrying during 5 mins while it is still found
+                    bool exists = PrinterQueueManager.ExistPrinterQueue(queueName);
+                    for (int cont = 0; exists && (cont < 100); cont++)
+                    {
+                        Thread.Sleep(3000);//3sg
+                        exists = PrinterQueueManager.ExistPrinterQueue(queueName);
+                    }
+
+                    if (!exists)
                     {
                         result = true;
                         TelneRioLogger.Logger.Debug("DeleteQueuePrinter-->The queue has been deleted successfuly: " + queueName);
@@ -480,10 +486,11 @@ namespace Com.DorvoVan.Infrastructure.Application
             }
             finally
             {
-                // If GetPrintQueues throws, printQueues is null and this Dispose call throws. Note
-                // the dispose order here is the reverse of the one in ExistPrinterQueue.
-                lps.Dispose();
-                printQueues.Dispose();
+                // Either object is still null when the LocalPrintServer constructor or
+                // GetPrintQueues throws. Note the dispose order here is the reverse of the one in
+                // ExistPrinterQueue.
+                lps?.Dispose();
+                printQueues?.Dispose();
 
             }
             TelneRioLogger.Logger.Info("IsDriverInUse--> END checking with: " + result.ToString());
@@ -509,8 +516,8 @@ namespace Com.DorvoVan.Infrastructure.Application
                     selectQuery.QueryString = "SELECT * FROM Win32_PrinterDriver";
                     using (ManagementObjectSearcher searcher = new ManagementObjectSearcher(pqmManagementScope, selectQuery))
                     {
-                        ManagementObjectCollection moCollection = searcher.Get();
                         // An empty result leaves existDriver false without looping.
+                        using (ManagementObjectCollection moCollection = searcher.Get())
                         if (moCollection.Count != 0)
                         {
                             foreach (ManagementObject oReturn in moCollection)

@@ -107,6 +107,10 @@ namespace Com.DorvoVan.Infrastructure.Application
                 {
                     throw new InvalidPropertyNameException(msg);
                 }
+                else
+                {
+                    Debug.Fail(msg);
+                }
             }
         }
 

@@ -150,12 +150,17 @@ namespace Com.DorvoVan.Infrastructure.Discovery
         {
             //// This method is for updating all connectionn info in case of network validations. This update will consider that the user is doing the configuration and then the information will be updated with the correct values.
             DevicePrinterHostIO sourceHostIOPrinter = source as DevicePrinterHostIO;
-            if (sourceHostIOPrinter != null)
+            if (sourceHostIOPrinter != null && sourceHostIOPrinter.devinfo != null)
             {
                 // Only the address list is taken from the source, and the connection fields are
-                // then recomputed. A source that is not a DevicePrinterHostIO is ignored.
-                this.devinfo.AddressList = sourceHostIOPrinter.devinfo.AddressList;
-                HostIO.Address preferentialAddress = DevicePrinterHostIO.GetPreferentialConnectionAddress(this.devinfo);
+                // then recomputed from it. A source that is not a DevicePrinterHostIO, or that has
+                // no device info, is ignored; a printer without device info keeps none.
+                if (this.devinfo != null)
+                {
+                    this.devinfo.AddressList = sourceHostIOPrinter.devinfo.AddressList;
+                }
+
+                HostIO.Address preferentialAddress = DevicePrinterHostIO.GetPreferentialConnectionAddress(sourceHostIOPrinter.devinfo);
                 this.ConfigureConnectionValues(preferentialAddress);
             }
         }

@@ -36,15 +36,17 @@ namespace Com.DorvoVan.Infrastructure.Utilities
 
                     // OpenSubKey opens for reading only, so a key the process may read but not
                     // write still counts as existing.
-                    RegistryKey regKey = regBase.OpenSubKey(keyPath);
-                    if (regKey != null)
+                    using (RegistryKey regKey = regBase.OpenSubKey(keyPath))
                     {
-                        keyExist = true;
-                        TelneRioLogger.Logger.Info("NorvaLorModifyRegistry.ReadKeyRegister: This reg key " + keyPath + "  Exist.");
-                    }
-                    else
-                    {
-                        TelneRioLogger.Logger.Debug("NorvaLorModifyRegistry.ReadKeyRegister: This reg key " + keyPath + "  does not Exist.");
+                        if (regKey != null)
+                        {
+                            keyExist = true;
+                            TelneRioLogger.Logger.Info("NorvaLorModifyRegistry.ReadKeyRegister: This reg key " + keyPath + "  Exist.");
+                        }
+                        else
+                        {
+                            TelneRioLogger.Logger.Debug("NorvaLorModifyRegistry.ReadKeyRegister: This reg key " + keyPath + "  does not Exist.");
+                        }
                     }
                 }
                 catch (Exception readEx)
@@ -125,22 +127,24 @@ namespace Com.DorvoVan.Infrastructure.Utilities
                 {
                     RegistryKey regBase = GetRegistryBaseKey(baseKey);
 
-                    RegistryKey regKey = regBase.OpenSubKey(keyPath);
-                    if (regKey != null)
+                    using (RegistryKey regKey = regBase.OpenSubKey(keyPath))
                     {
-                        // An entry that exists with a value is reported as found whatever its
-                        // type; a missing entry under an existing key gives false with no log
-                        // line.
-                        object regValue = regKey.GetValue(entryName);
-                        if (regValue != null)
+                        if (regKey != null)
                         {
-                            TelneRioLogger.Logger.Debug("NorvaLorModifyRegistry.existRegisterEntry: This reg key entry " + keyPath + "  has been FOUND.");
-                            regEntryFound = true;
+                            // An entry that exists with a value is reported as found whatever its
+                            // type; a missing entry under an existing key gives false with no log
+                            // line.
+                            object regValue = regKey.GetValue(entryName);
+                            if (regValue != null)
+                            {
+                                TelneRioLogger.Logger.Debug("NorvaLorModifyRegistry.existRegisterEntry: This reg key entry " + keyPath + "  has been FOUND.");
+                                regEntryFound = true;
+                            }
                         }
-                    }
-                    else
-                    {
-                        TelneRioLogger.Logger.Error("NorvaLorModifyRegistry.existRegisterEntry: This reg key " + keyPath + "  DOES NOT EXIST.");
+                        else
+                        {
+                            TelneRioLogger.Logger.Error("NorvaLorModifyRegistry.existRegisterEntry: This reg key " + keyPath + "  DOES NOT EXIST.");
+                        }
                     }
                 }
                 catch (Exception readEx)
@@ -176,17 +180,19 @@ namespace Com.DorvoVan.Infrastructure.Utilities
                     RegistryHive hive = GetRegistryHiveKey(baseKey);
                     regBase = RegistryKey.OpenBaseKey(hive, registryView);
 
-                    RegistryKey regKey = regBase.OpenSubKey(keyPath);
-                    if (regKey != null)
+                    using (RegistryKey regKey = regBase.OpenSubKey(keyPath))
                     {
-                        // Registry value names are matched without regard to case, so upper-casing
-                        // the name still finds a value stored under mixed case.
-                        regValueEntry = regKey.GetValue(entryName.ToUpper(CultureInfo.InvariantCulture));
-                        TelneRioLogger.Logger.Debug("NorvaLorModifyRegistry.ReadRegisterEntry: This reg key " + keyPath + "  has been FOUND.");
-                    }
-                    else
-                    {
-                        TelneRioLogger.Logger.Error("NorvaLorModifyRegistry.ReadRegisterEntry: This reg key " + keyPath + "  DOES NOT EXIST.");
+                        if (regKey != null)
+                        {
+                            // Registry value names are matched without regard to case, so upper-casing
+                            // the name still finds a value stored under mixed case.
+                            regValueEntry = regKey.GetValue(entryName.ToUpper(CultureInfo.InvariantCulture));
+                            TelneRioLogger.Logger.Debug("NorvaLorModifyRegistry.ReadRegisterEntry: This reg key " + keyPath + "  has been FOUND.");
+                        }
+                        else
+                        {
+                            TelneRioLogger.Logger.Error("NorvaLorModifyRegistry.ReadRegisterEntry: This reg key " + keyPath + "  DOES NOT EXIST.");
+                        }
                     }
                 }
                 catch (Exception readEx)
@@ -241,6 +247,7 @@ namespace Com.DorvoVan.Infrastructure.Utilities
                         RegistryKey newRegKey = regKey.CreateSubKey(keyName);
                         if (newRegKey != null)
                         {
+                            newRegKey.Dispose();
                             keyCreated = true;
                             TelneRioLogger.Logger.Debug("NorvaLorModifyRegistry.CreateKeyRegister: This reg key " + keyPath + "\\" + keyName + "  has been created.");
                         }
@@ -248,6 +255,8 @@ namespace Com.DorvoVan.Infrastructure.Utilities
                         {
                             TelneRioLogger.Logger.Error("NorvaLorModifyRegistry.CreateKeyRegister: This reg key " + keyPath + "\\" + keyName + "  has NOT been created.");
                         }
+
+                        regKey.Dispose();
                     }
                 }
                 catch (Exception readEx)
@@ -281,31 +290,33 @@ namespace Com.DorvoVan.Infrastructure.Utilities
             {
                 try
                 {
-                    RegistryKey regKey = regBase.OpenSubKey(keyPath, true);
-                    if (regKey != null)
+                    using (RegistryKey regKey = regBase.OpenSubKey(keyPath, true))
                     {
-                        // Unknown lets SetValue choose the kind from the value's .NET type, e.g. a
-                        // string becomes REG_SZ and an int becomes REG_DWORD.
-                        if (valueType.Equals(RegistryValueKind.Unknown))
+                        if (regKey != null)
                         {
-                            regKey.SetValue(entryName, entryValue);
+                            // Unknown lets SetValue choose the kind from the value's .NET type, e.g. a
+                            // string becomes REG_SZ and an int becomes REG_DWORD.
+                            if (valueType.Equals(RegistryValueKind.Unknown))
+                            {
+                                regKey.SetValue(entryName, entryValue);
+                            }
+                            else
+                            {
+                                regKey.SetValue(entryName, entryValue, valueType);
+                            }
+
+                            // The value is read back through the process's own view, where it was
+                            // written, and compared with Equals, so success means the stored value
+                            // equals the one passed in; array values never compare equal this way.
+                            if (ReadRegisterEntry(entryName, keyPath, baseKey, RegistryView.Default) != null && ReadRegisterEntry(entryName, keyPath, baseKey, RegistryView.Default).Equals(entryValue))
+                            {
+                                regEntryCreatedOrModified = true;
+                            }
                         }
                         else
                         {
-                            regKey.SetValue(entryName, entryValue, valueType);
+                            TelneRioLogger.Logger.Error("NorvaLorModifyRegistry.CreateRegisterEntry: This reg key " + keyPath + "  does not Exist.");
                         }
-
-                        // The value is read back through the 32-bit view and compared with Equals,
-                        // so success means the stored value equals the one passed in; array values
-                        // never compare equal this way.
-                        if (!ReadRegisterEntry(entryName, keyPath, baseKey, RegistryView.Registry32).Equals(null) && ReadRegisterEntry(entryName, keyPath, baseKey, RegistryView.Registry32).Equals(entryValue))
-                        {
-                            regEntryCreatedOrModified = true;
-                        }
-                    }
-                    else
-                    {
-                        TelneRioLogger.Logger.Error("NorvaLorModifyRegistry.CreateRegisterEntry: This reg key " + keyPath + "  does not Exist.");
                     }
                 }
                 catch (Exception readEx)
@@ -337,12 +348,14 @@ namespace Com.DorvoVan.Infrastructure.Utilities
                 {
                     RegistryKey regBase = GetRegistryBaseKey(baseKey);
 
-                    RegistryKey regKey = regBase.OpenSubKey(keyPath);
-                    if (regKey != null)
+                    using (RegistryKey regKey = regBase.OpenSubKey(keyPath))
                     {
-                        // Counts the values directly under this key only; its subkeys are not
-                        // counted. A missing key or a read failure gives 0.
-                        entryCount = regKey.ValueCount;
+                        if (regKey != null)
+                        {
+                            // Counts the values directly under this key only; its subkeys are not
+                            // counted. A missing key or a read failure gives 0.
+                            entryCount = regKey.ValueCount;
+                        }
                     }
                 }
                 catch (Exception readEx)
@@ -370,12 +383,14 @@ namespace Com.DorvoVan.Infrastructure.Utilities
                 {
                     RegistryKey regBase = GetRegistryBaseKey(baseKey);
 
-                    RegistryKey regKey = regBase.OpenSubKey(keyPath);
-                    if (regKey != null)
+                    using (RegistryKey regKey = regBase.OpenSubKey(keyPath))
                     {
-                        // Counts only the direct child keys; a missing key or a read failure gives
-                        // 0.
-                        subKeyCount = regKey.SubKeyCount;
+                        if (regKey != null)
+                        {
+                            // Counts only the direct child keys; a missing key or a read failure gives
+                            // 0.
+                            subKeyCount = regKey.SubKeyCount;
+                        }
                     }
                 }
                 catch (Exception readEx)
@@ -404,21 +419,22 @@ namespace Com.DorvoVan.Infrastructure.Utilities
             {
                 string keyToExecute = keyPath + "\\" + keyName;
 
-                // The existence check always looks in the 32-bit view, while the delete below goes
-                // through the process's own view; both must reach the same key for the delete to
-                // run.
-                if (ExistKeyRegister(keyToExecute, RegistryView.Registry32, baseKey))
+                // The existence check and the delete below both go through the process's own
+                // view, so they reach the same key.
+                if (ExistKeyRegister(keyToExecute, RegistryView.Default, baseKey))
                 {
                     try
                     {
-                        RegistryKey regKey = regBase.OpenSubKey(keyPath, true);
-                        if (regKey != null)
+                        using (RegistryKey regKey = regBase.OpenSubKey(keyPath, true))
                         {
-                            // DeleteSubKey throws if the key still has subkeys; that error is
-                            // caught and false is returned. DeleteKeyTreeRegister removes keys
-                            // that have children.
-                            regKey.DeleteSubKey(keyName);
-                            keyDeleted = true;
+                            if (regKey != null)
+                            {
+                                // DeleteSubKey throws if the key still has subkeys; that error is
+                                // caught and false is returned. DeleteKeyTreeRegister removes keys
+                                // that have children.
+                                regKey.DeleteSubKey(keyName);
+                                keyDeleted = true;
+                            }
                         }
                     }
                     catch (Exception readEx)
@@ -456,16 +472,18 @@ namespace Com.DorvoVan.Infrastructure.Utilities
             {
                 string keyToExecute = keyPath + "\\" + keyName;
 
-                if (ExistKeyRegister(keyToExecute, RegistryView.Registry32, baseKey))
+                if (ExistKeyRegister(keyToExecute, RegistryView.Default, baseKey))
                 {
                     try
                     {
-                        RegistryKey regKey = regBase.OpenSubKey(keyPath, true);
-                        if (regKey != null)
+                        using (RegistryKey regKey = regBase.OpenSubKey(keyPath, true))
                         {
-                            // Removes the key and everything beneath it.
-                            regKey.DeleteSubKeyTree(keyName);
-                            keyDeleted = true;
+                            if (regKey != null)
+                            {
+                                // Removes the key and everything beneath it.
+                                regKey.DeleteSubKeyTree(keyName);
+                                keyDeleted = true;
+                            }
                         }
                     }
                     catch (Exception readEx)

@@ -208,7 +208,7 @@ namespace System.Management
     /// <summary>
     /// The instances that a query found.
     /// </summary>
-    public class ManagementObjectCollection : IEnumerable
+    public class ManagementObjectCollection : IEnumerable, IDisposable
     {
         private readonly ManagementObject[] objects;
 
@@ -236,6 +236,13 @@ namespace System.Management
         public IEnumerator GetEnumerator()
         {
             return this.objects.GetEnumerator();
+        }
+
+        /// <summary>
+        /// Releases the collection.
+        /// </summary>
+        public void Dispose()
+        {
         }
     }
 

@@ -82,6 +82,18 @@ namespace System.Printing
     public class LocalPrintServer : IDisposable
     {
         /// <summary>
+        /// Initializes a new instance of the <see cref="LocalPrintServer"/> class, which needs the
+        /// Spooler service to be running.
+        /// </summary>
+        public LocalPrintServer()
+        {
+            if (new ServiceProcess.ServiceController { ServiceName = "Spooler" }.Status != ServiceProcess.ServiceControllerStatus.Running)
+            {
+                throw new InvalidOperationException("The Spooler service is not running.");
+            }
+        }
+
+        /// <summary>
         /// Gets the print queues.
         /// </summary>
         /// <returns>The queues, as they are now.</returns>

@@ -1,5 +1,6 @@
 namespace Com.DorvoVan.Infrastructure.Tests
 {
+    using System.Collections.Generic;
     using System.Collections.ObjectModel;
     using System.IO;
     using System.Xml.Serialization;
@@ -79,6 +80,10 @@ namespace Com.DorvoVan.Infrastructure.Tests
 
             Assert.Equal("localhost", printer.ConnectionString);
             Assert.Equal(ConnectionType.HostName, printer.InfoConnectionType);
+
+            DevicePrinter empty = new DevicePrinterHostIO();
+            empty.UpdateConnectionInfo(printer);
+            Assert.Equal("localhost", empty.ConnectionString);
         }
 
         [Fact]
@@ -87,6 +92,7 @@ namespace Com.DorvoVan.Infrastructure.Tests
             Assert.Equal(Printer("Model A"), Printer("Model A"));
             Assert.NotEqual(Printer("Model A"), Printer("Model B"));
             Assert.True(Printer("Model A").CompareTo(Printer("Model B")) < 0);
+            Assert.Single(new HashSet<DevicePrinter> { Printer("Model A"), Printer("Model A") });
         }
 
         [Fact]

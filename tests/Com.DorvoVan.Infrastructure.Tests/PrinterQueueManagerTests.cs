@@ -1,5 +1,7 @@
 namespace Com.DorvoVan.Infrastructure.Tests
 {
+    using System;
+    using System.Diagnostics;
     using System.Linq;
     using System.Management;
     using System.ServiceProcess;
@@ -45,6 +47,9 @@ namespace Com.DorvoVan.Infrastructure.Tests
             Assert.True(PrinterQueueManager.ExistPrinterQueue("Office"));
             Assert.True(PrinterQueueManager.ExistPrinterQueueWithRetries("Office"));
             Assert.False(PrinterQueueManager.ExistPrinterQueue("office"));
+
+            new ServiceController { ServiceName = "Spooler" }.Stop();
+            Assert.False(PrinterQueueManager.ExistPrinterQueue("Office"));
         }
 
         [Fact]
@@ -80,8 +85,10 @@ namespace Com.DorvoVan.Infrastructure.Tests
         public void DeleteQueuePrinterRemovesTheQueue()
         {
             this.manager.AddFilePrinter("Office", Inf, "Model A Driver");
+            Stopwatch watch = Stopwatch.StartNew();
 
             Assert.True(this.manager.DeleteQueuePrinter("Office"));
+            Assert.InRange(watch.Elapsed, TimeSpan.Zero, TimeSpan.FromMinutes(1));
             Assert.False(PrinterQueueManager.ExistPrinterQueue("Office"));
         }
 
@@ -94,6 +101,9 @@ namespace Com.DorvoVan.Infrastructure.Tests
             Assert.False(this.manager.ExistDriver("Model A"));
             Assert.True(this.manager.IsDriverInUse("Model A Driver"));
             Assert.False(this.manager.IsDriverInUse("Model B Driver"));
+
+            new ServiceController { ServiceName = "Spooler" }.Stop();
+            Assert.False(this.manager.IsDriverInUse("Model A Driver"));
         }
 
         [Fact]
