@@ -308,7 +308,8 @@ namespace Com.DorvoVan.Infrastructure.Utilities
                             // The value is read back through the process's own view, where it was
                             // written, and compared with Equals, so success means the stored value
                             // equals the one passed in; array values never compare equal this way.
-                            if (ReadRegisterEntry(entryName, keyPath, baseKey, RegistryView.Default) != null && ReadRegisterEntry(entryName, keyPath, baseKey, RegistryView.Default).Equals(entryValue))
+                            object readBack = ReadRegisterEntry(entryName, keyPath, baseKey, RegistryView.Default);
+                            if (readBack != null && readBack.Equals(entryValue))
                             {
                                 regEntryCreatedOrModified = true;
                             }
