@@ -14,7 +14,7 @@ namespace Com.DorvoVan.Infrastructure.Application
 {
     public class PrinterQueueManager
     {
-        #region filed
+        #region Fields
 
         /// <summary>
         /// The scope is shared and is replaced on every WMI query, so concurrent calls overwrite
@@ -47,15 +47,14 @@ namespace Com.DorvoVan.Infrastructure.Application
                 selectQuery.QueryString = "SELECT * FROM Win32_TCPIPPrinterPort";
                 using (ManagementObjectSearcher searcher = new ManagementObjectSearcher(pqmManagementScope, selectQuery))
                 {
-                    ManagementObjectCollection moCollection = searcher.Get();
                     // The collection is returned after the searcher is disposed. It is null when
                     // the query fails, and the caller owns it.
-                    retCollection = moCollection;
+                    retCollection = searcher.Get();
                 }
             }
             catch (ManagementException ex)
             {
-                TelneRioLogger.Logger.Error("GetTCPIPPortsInfo ---> ManagementException: " + ex.Message.ToString());
+                TelneRioLogger.Logger.Error("GetTCPIPPortsInfo ---> ManagementException: " + ex.Message);
             }
             return retCollection;
         }
@@ -200,7 +199,7 @@ namespace Com.DorvoVan.Infrastructure.Application
             }
             catch (Exception ex)
             {
-                TelneRioLogger.Logger.Error("AddTCPIPPrinter-->Exception : " + ex.Message.ToString());
+                TelneRioLogger.Logger.Error("AddTCPIPPrinter-->Exception : " + ex.Message);
             }
             TelneRioLogger.Logger.Error("AddTCPIPPrinter-->The process has finished");
             return retQueueName;
@@ -217,7 +216,7 @@ namespace Com.DorvoVan.Infrastructure.Application
 
             if (ExistPrinterQueue(queueName))
             {
-                queueName = GenerateNewQueueName(queueName);;
+                queueName = GenerateNewQueueName(queueName);
             }
 
             try
@@ -254,7 +253,7 @@ namespace Com.DorvoVan.Infrastructure.Application
             }
             catch (Exception ex)
             {
-                TelneRioLogger.Logger.Error("AddFilePrinter-->Exception : " + ex.Message.ToString());
+                TelneRioLogger.Logger.Error("AddFilePrinter-->Exception : " + ex.Message);
             }
             TelneRioLogger.Logger.Info("AddFilePrinter-->The process has finished");
             return retQueueName;
@@ -306,7 +305,7 @@ namespace Com.DorvoVan.Infrastructure.Application
             }
             catch (Exception ex)
             {
-                TelneRioLogger.Logger.Error("DeletePrinterDriver-->Exception : " + ex.Message.ToString());
+                TelneRioLogger.Logger.Error("DeletePrinterDriver-->Exception : " + ex.Message);
             }
             TelneRioLogger.Logger.Info("DeletePrinterDriver--> END Delete DRIVER: " + driverName);
             return result;
@@ -337,8 +336,8 @@ namespace Com.DorvoVan.Infrastructure.Application
                     if (stopped)
                     {
                         //Start Spooler Windows Service
-                        bool Starte = PrinterQueueManager.StartSpooler();
-                        if (Starte)
+                        bool started = PrinterQueueManager.StartSpooler();
+                        if (started)
                         {
                             // This restarts the spooler, so callers should expect printing on the
                             // whole machine to be interrupted.
@@ -357,7 +356,7 @@ namespace Com.DorvoVan.Infrastructure.Application
             }
             catch (Exception ex)
             {
-                TelneRioLogger.Logger.Error("DeletePrinterDriverStoppingSpooler-->Exception : " + ex.Message.ToString());
+                TelneRioLogger.Logger.Error("DeletePrinterDriverStoppingSpooler-->Exception : " + ex.Message);
             }
             TelneRioLogger.Logger.Info("DeletePrinterDriverStoppingSpooler--> END Delete DRIVER STOPPING Spooler: " + driverName);
             return result;
@@ -390,7 +389,7 @@ namespace Com.DorvoVan.Infrastructure.Application
             }
             catch (Exception ex)
             {
-                TelneRioLogger.Logger.Error("UpdateDriver-->Exception : " + ex.Message.ToString());
+                TelneRioLogger.Logger.Error("UpdateDriver-->Exception : " + ex.Message);
             }
             return result;
         }
@@ -446,7 +445,7 @@ namespace Com.DorvoVan.Infrastructure.Application
             }
             catch (Exception ex)
             {
-                TelneRioLogger.Logger.Error("DeleteQueuePrinter-->Exception : " + ex.Message.ToString());
+                TelneRioLogger.Logger.Error("DeleteQueuePrinter-->Exception : " + ex.Message);
             }
             TelneRioLogger.Logger.Info("DeleteQueuePrinter--> END Delete Printer Queue: " + queueName);
             return result;
@@ -482,7 +481,7 @@ namespace Com.DorvoVan.Infrastructure.Application
             }
             catch (Exception ex)
             {
-                TelneRioLogger.Logger.Error("IsDriverInUse-->Exception : " + ex.Message.ToString());
+                TelneRioLogger.Logger.Error("IsDriverInUse-->Exception : " + ex.Message);
             }
             finally
             {
@@ -527,7 +526,7 @@ namespace Com.DorvoVan.Infrastructure.Application
                                     // Driver names from WMI carry comma-separated parts after the
                                     // name, so only the part before the first comma is compared.
                                     // The comparison is exact and case-sensitive.
-                                    string nameDriver = oReturn["Name"].ToString().Split(',')[0].ToString();
+                                    string nameDriver = oReturn["Name"].ToString().Split(',')[0];
                                     if (nameDriver.Equals(driverName))
                                     {
                                         existDriver = true;
@@ -540,7 +539,7 @@ namespace Com.DorvoVan.Infrastructure.Application
                 }
                 catch (Exception ex)
                 {
-                    TelneRioLogger.Logger.Error("ExistDriver ---> Exception: " + ex.Message.ToString());
+                    TelneRioLogger.Logger.Error("ExistDriver ---> Exception: " + ex.Message);
                 }
             }
             else
@@ -632,7 +631,7 @@ namespace Com.DorvoVan.Infrastructure.Application
             }
             catch (ManagementException ex)
             {
-                TelneRioLogger.Logger.Error("existTCPIPPort ----> ManagementException: " + ex.Message.ToString());
+                TelneRioLogger.Logger.Error("existTCPIPPort ----> ManagementException: " + ex.Message);
             }
             return exist;
         }
@@ -661,7 +660,7 @@ namespace Com.DorvoVan.Infrastructure.Application
             }
             catch (Exception ex)
             {
-                TelneRioLogger.Logger.Error("GenerateNewTCPIPPortName---->Exception: " + ex.Message.ToString());
+                TelneRioLogger.Logger.Error("GenerateNewTCPIPPortName---->Exception: " + ex.Message);
             }
             return strNewPortNameNumber;
         }
@@ -681,7 +680,6 @@ namespace Com.DorvoVan.Infrastructure.Application
                     ManagementObject newPort = mgmtClass.CreateInstance();
 
                     String portName = String.Empty;
-                    String ip = hostAddress;
                     // The host address doubles as the port name, with a numeric suffix when that
                     // name is taken.
                     if (PrinterQueueManager.ExistTcpIPPort(hostAddress))
@@ -694,7 +692,7 @@ namespace Com.DorvoVan.Infrastructure.Application
                     }
 
                     newPort["Name"] = portName;
-                    newPort["HostAddress"] = ip;
+                    newPort["HostAddress"] = hostAddress;
                     // Port 9100 with Protocol 1 is a RAW socket port. SNMP is turned off, so no
                     // status queries are sent to the device.
                     newPort["PortNumber"] = 9100;
@@ -712,7 +710,7 @@ namespace Com.DorvoVan.Infrastructure.Application
             }
             catch (ManagementException ex)
             {
-                TelneRioLogger.Logger.Error("Create_TCPIP_Port ---> ManagementException: " + ex.Message.ToString());
+                TelneRioLogger.Logger.Error("Create_TCPIP_Port ---> ManagementException: " + ex.Message);
                 // An empty string tells AddTcpIPPrinter that no port was created.
                 retPortName = String.Empty;
             }
@@ -754,7 +752,7 @@ namespace Com.DorvoVan.Infrastructure.Application
             }
             catch (Exception ex)
             {
-                TelneRioLogger.Logger.Error("GenerateNewQueueName---->Exception: " + ex.Message.ToString());
+                TelneRioLogger.Logger.Error("GenerateNewQueueName---->Exception: " + ex.Message);
             }
             return strNewQueueName;
         }
@@ -800,7 +798,7 @@ namespace Com.DorvoVan.Infrastructure.Application
             }
             catch (Exception ex)
             {
-                TelneRioLogger.Logger.Error("StartSpooler---->EXCEPTION: " + ex.Message.ToString());
+                TelneRioLogger.Logger.Error("StartSpooler---->EXCEPTION: " + ex.Message);
             }
             finally
             {
@@ -848,7 +846,7 @@ namespace Com.DorvoVan.Infrastructure.Application
             }
             catch (Exception ex)
             {
-                TelneRioLogger.Logger.Error("StopSpooler---->Exception: " + ex.Message.ToString());
+                TelneRioLogger.Logger.Error("StopSpooler---->Exception: " + ex.Message);
             }
             finally
             {
