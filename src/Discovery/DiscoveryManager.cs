@@ -27,7 +27,7 @@ namespace Com.DorvoVan.Infrastructure.Discovery
         /// <param name="supportedSKUsList">The printer supported list.</param>
         public DiscoveryManager(DiscoveryBase discoveryObject, ICollection<string> supportedSKUsList)
         {
-            this.InitiliazeModels(supportedSKUsList);
+            this.InitializeModels(supportedSKUsList);
 
             this.discovery = discoveryObject;
         }
@@ -86,7 +86,7 @@ namespace Com.DorvoVan.Infrastructure.Discovery
         /// <param name="supportedSKUsList">List of model to discover
         /// Only this class should set the internal variable, since it is build
         /// in the constructor</param>
-        private void InitiliazeModels(ICollection<string> supportedSKUsList)
+        private void InitializeModels(ICollection<string> supportedSKUsList)
         {
             this.modelsToDiscover = supportedSKUsList;
         }

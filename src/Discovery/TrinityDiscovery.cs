@@ -287,7 +287,7 @@ namespace Com.DorvoVan.Infrastructure.Discovery
                 return null;
             }
 
-            int discoverdItems = 0;
+            int discoveredItems = 0;
             int retry = 0;
 
             Collection<DevicePrinter> printerCollection = new Collection<DevicePrinter>();
@@ -295,7 +295,7 @@ namespace Com.DorvoVan.Infrastructure.Discovery
 
             // A second network pass runs only when the first found no supported printer, so there
             // are at most two GetDevices calls and no pass adds to earlier results.
-            while ((discoverdItems == 0) && retry < 2)
+            while ((discoveredItems == 0) && retry < 2)
             {
                 devices = Discovery.GetDevices(DiscoveryProviders.Net, false);
                 foreach (DeviceList devicesList in devices.Groups)
@@ -313,17 +313,17 @@ namespace Com.DorvoVan.Infrastructure.Discovery
 
                 // The collection is cumulative, but since the loop repeats only on zero, this
                 // equals the current pass's count.
-                discoverdItems = printerCollection.Count;
+                discoveredItems = printerCollection.Count;
 
                 retry++;
 
-                if (discoverdItems == 0)
+                if (discoveredItems == 0)
                 {
                     TelneRioLogger.Logger.Debug("<RunNetDiscovery> Do not find any supported printer in Retry: " + retry.ToString(CultureInfo.InvariantCulture));
                 }
                 else
                 {
-                    TelneRioLogger.Logger.Debug("<RunNetDiscovery> has found " + discoverdItems + "supported printerd in Retry: " + retry.ToString(CultureInfo.InvariantCulture));
+                    TelneRioLogger.Logger.Debug("<RunNetDiscovery> has found " + discoveredItems + "supported printerd in Retry: " + retry.ToString(CultureInfo.InvariantCulture));
                 }
             }
 
@@ -348,7 +348,7 @@ namespace Com.DorvoVan.Infrastructure.Discovery
 
             DevicePrinter printer = null;
             // A single-address DeviceInfo is built from the entered IP or host name.
-            HostIO.Address address = Com.DorvoVan.Infrastructure.Utilities.AddressParser.CreateNewAddress(printerId);
+            HostIO.Address address = AddressParser.CreateNewAddress(printerId);
 
             Collection<HostIO.Address> addressCollection = new Collection<HostIO.Address>();
             addressCollection.Add(address);
@@ -356,15 +356,15 @@ namespace Com.DorvoVan.Infrastructure.Discovery
             HostIO.DeviceInfo deviceInfo = new HostIO.DeviceInfo(addressCollection);
 
             // A context that fails validation returns null at once, without retries.
-            Context c = new Context(deviceInfo.AddressList[0], "SNMPCapPrinter");
-            if (!c.Validate())
+            Context printerContext = new Context(deviceInfo.AddressList[0], "SNMPCapPrinter");
+            if (!printerContext.Validate())
             {
                 TelneRioLogger.Logger.Error("<RunIPDiscovery> Creating Context in Discovery by IP ");
                 return null;
             }
 
             const long PrinterOperationTimeout = 10000 * 5 * 60;
-            c.SetTimeout(PrinterOperationTimeout);
+            printerContext.SetTimeout(PrinterOperationTimeout);
             TelneRioLogger.Logger.Debug("<RunIPDiscovery> Updating information for: " + printerId + "  --  " + DateTime.Now.ToString());
 
             int retry = 0;
@@ -384,7 +384,7 @@ namespace Com.DorvoVan.Infrastructure.Discovery
                     TelneRioLogger.Logger.Error("<RunIPDiscovery> FAIL calling GetPrinterInfo information for " + printerId + "  Retry--->" + retry.ToString(CultureInfo.InvariantCulture));
                 }
 
-                printerInfo = c.GetPrinterInfo();
+                printerInfo = printerContext.GetPrinterInfo();
 
                 if (printerInfo == null)
                 {
