@@ -50,8 +50,8 @@ namespace Com.DorvoVan.Infrastructure.Utilities
         public NorvaLorDiskSpace(string path)
         {
             // The path must be rooted in a drive letter; DriveInfo does not accept UNC paths.
-            DriveInfo driveProgFiles = new DriveInfo(path);
-            DriveInfo driveDetected = new DriveInfo(driveProgFiles.Name);
+            DriveInfo driveOfPath = new DriveInfo(path);
+            DriveInfo driveDetected = new DriveInfo(driveOfPath.Name);
 
             this.FreeSpace = driveDetected.AvailableFreeSpace;
             this.TotalSize = driveDetected.TotalSize;
