@@ -7,7 +7,7 @@ namespace Com.DorvoVan.Infrastructure.Tests
     using Xunit;
 
     /// <summary>
-    /// Jobs 17 and 18: the MVVM helpers.
+    /// The MVVM helpers.
     /// </summary>
     public class ApplicationTests
     {

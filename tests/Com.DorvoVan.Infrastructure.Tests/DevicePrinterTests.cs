@@ -10,7 +10,7 @@ namespace Com.DorvoVan.Infrastructure.Tests
     using Xunit;
 
     /// <summary>
-    /// Job 14: the printer model.
+    /// The printer model.
     /// </summary>
     public class DevicePrinterTests
     {

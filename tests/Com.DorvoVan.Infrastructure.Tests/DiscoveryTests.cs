@@ -6,7 +6,7 @@ namespace Com.DorvoVan.Infrastructure.Tests
     using Xunit;
 
     /// <summary>
-    /// Jobs 10 to 13: discovery on the HostIO stand-in's devices file.
+    /// Discovery on the HostIO stand-in's devices file.
     /// </summary>
     public class DiscoveryTests : StandIns
     {

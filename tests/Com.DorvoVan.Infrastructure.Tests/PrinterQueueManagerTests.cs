@@ -10,7 +10,7 @@ namespace Com.DorvoVan.Infrastructure.Tests
     using Xunit;
 
     /// <summary>
-    /// Jobs 1 to 9: printer queues, ports and drivers on the print spooler stand-in.
+    /// Printer queues, ports and drivers on the print spooler stand-in.
     /// </summary>
     public class PrinterQueueManagerTests : StandIns
     {

@@ -10,7 +10,7 @@ namespace Com.DorvoVan.Infrastructure.Tests
     using Xunit;
 
     /// <summary>
-    /// Jobs 15 and 16: logging and the service locator.
+    /// Logging and the service locator.
     /// </summary>
     public class ServicesTests : StandIns
     {

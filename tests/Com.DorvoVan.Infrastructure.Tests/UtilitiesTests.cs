@@ -7,7 +7,7 @@ namespace Com.DorvoVan.Infrastructure.Tests
     using Xunit;
 
     /// <summary>
-    /// Jobs 19 to 22: registry, versions, disk space and architecture, on this machine.
+    /// Registry, versions, disk space and architecture, on this machine.
     /// </summary>
     public class UtilitiesTests
     {
